@@ -60,10 +60,8 @@ namespace proBrain2048
 
         void Start()
         {
-            // Defaults are written only while the saved best score is not positive. This block
-            // stores 0 for MyBest, so it runs again on every start until MyBest is saved as a
-            // positive value.
-            if (PlayerPrefs.GetInt("MyBest") <= 0)
+            // Defaults are written on the first run only, before MyBest has ever been saved.
+            if (!PlayerPrefs.HasKey("MyBest"))
             {
                 PlayerPrefs.SetInt("MyParameter1", 1);
                 PlayerPrefs.SetInt("MyParameter2", 1);

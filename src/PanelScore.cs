@@ -4,7 +4,7 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using welvabex;
+using lygame;
 
 namespace proBrain2048 {
     /// <summary>

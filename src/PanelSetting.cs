@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using welvabex;
+using lygame;
 namespace proBrain2048 {
     public class PanelSetting : BasePanel {
         Toggle m_togSound;

@@ -48,10 +48,9 @@ namespace proBrain2048
         }
         private void __EnterGame(int level)
         {
-            // The first box is spawned before the reset, so it is made with the previous run's
-            // count; the reset then leaves CurLaunch at 0 where the spawn left it at 1.
-            __CountToCreateBox();
+            // The count is reset before the first box, so every run starts the sequence anew.
             CurLaunch = 0;
+            __CountToCreateBox();
         }
 
         private void __RemoveAtAll()

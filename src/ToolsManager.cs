@@ -33,6 +33,7 @@ namespace proBrain2048
             PH = new PictureHandle();
             PH.SetCom(Com);
             DH = new DelayHandle();
+            DH.Init();
             AH = new AudioHandle();
             AH.SetCom(Com);
             AH.Init();
