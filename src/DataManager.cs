@@ -118,10 +118,7 @@ namespace proBrain2048
         /// </summary>
         public void InvokeMoneyChange(string str)
         {
-            foreach (Action<string> action in m_listMoneyChange.ToArray())
-            {
-                action(str);
-            }
+            __Invoke(m_listMoneyChange, str);
         }
 
         public void InvokeParameter1Change(int num)
@@ -134,11 +131,11 @@ namespace proBrain2048
             __Invoke(m_listParameter2Change, num);
         }
 
-        void __Invoke(List<Action<int>> list, int num)
+        void __Invoke<T>(List<Action<T>> list, T value)
         {
-            foreach (Action<int> action in list.ToArray())
+            foreach (Action<T> action in list.ToArray())
             {
-                action(num);
+                action(value);
             }
         }
 

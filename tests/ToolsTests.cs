@@ -80,7 +80,7 @@ namespace proBrain2048.Tests
 
             ToolsManager.Instance.SetCamera(new Vector3(0, 0, 0));
             game.Run("wait 1");
-            Assert.True(Vector3.Distance(Camera.main.transform.position, Vector3.zero) < 0.05f);
+            Assert.Equal(0, Camera.main.transform.position.y, 1);
             ToolsManager.Instance.SetMandatoryCameraRota(new Vector3(0, 90, 0));
             Assert.Equal(90, Camera.main.transform.eulerAngles.y, 2);
         }

@@ -140,7 +140,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (Component c in EngineHost.SceneComponents)
+                foreach (Component c in EngineHost.s_scene)
                 {
                     if (c is Camera cam && cam.enabled && cam.tag == "MainCamera")
                     {
@@ -156,14 +156,13 @@ namespace UnityEngine
     {
         public bool isKinematic;
         public Vector3 velocity;
-        public float mass = 1;
 
-        /// <summary>Recorded as one fixed step's change of velocity; nothing moves the body.</summary>
+        /// <summary>Recorded as one fixed step's change of velocity of a mass of 1; nothing moves the body.</summary>
         public void AddForce(Vector3 force)
         {
             if (!isKinematic)
             {
-                velocity = velocity + force * (EngineHost.FrameSeconds / mass);
+                velocity = velocity + force * EngineHost.FrameSeconds;
             }
         }
     }

@@ -42,8 +42,6 @@ namespace UnityEngine
     public struct Touch
     {
         public int fingerId;
-        public Vector2 position;
-        public TouchPhase phase;
     }
 
     public static class Input
@@ -65,7 +63,7 @@ namespace UnityEngine
             {
                 throw new ArgumentException("Index out of bounds.");
             }
-            return new Touch { fingerId = 0, position = new Vector2(mousePosition.x, mousePosition.y), phase = s_phase.Value };
+            return new Touch { fingerId = 0 };
         }
 
         /// <summary>Not Unity's: the host's press (Began), drag (Moved) or release (Ended) for the next frame.</summary>
