@@ -299,7 +299,7 @@ namespace proBrain2048
         }
 
         /// <summary>
-        /// Takes the lowest boxes off until 10 remain, then brings the next box.
+        /// Takes the boxes of the lowest numbers off until 10 remain, then brings the next box.
         /// </summary>
         void __OnResurgence()
         {
