@@ -89,7 +89,12 @@ namespace proBrain2048.Tests
         {
             Game game = Game.Start().Play();
             DataManager.Instance.IncomeExpensesParameter1(-1);
+            System.IO.TextWriter console = System.Console.Out;
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            System.Console.SetOut(log);
             game.Run("click PanelMain/Top/BtnDouble");
+            System.Console.SetOut(console);
+            Assert.StartsWith("toast: ", log.ToString());
             Assert.Equal("0", game.Text("PanelMain/Top/BtnDouble/Num"));
             Assert.Equal("0", game.BoxTexture(5));
 
