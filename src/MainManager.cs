@@ -325,7 +325,8 @@ namespace proBrain2048
                     list.Add(new InitBoxData(box.GetTran().localPosition, box.GetTran().localEulerAngles, box.GetType()));
                 }
             }
-            PlayerPrefs.SetString(BOX_KEY, JsonConvert.SerializeObject(list));
+            // Unity's Vector3.normalized returns a Vector3 again, which Json.NET takes for a reference loop.
+            PlayerPrefs.SetString(BOX_KEY, JsonConvert.SerializeObject(list, new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore }));
         }
 
         void __RemoveAtAll()

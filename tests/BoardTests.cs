@@ -5,6 +5,7 @@ using Xunit;
 
 namespace proBrain2048.Tests
 {
+    [DeleteSaves]
     public class BoardTests
     {
         [Fact]
@@ -35,9 +36,9 @@ namespace proBrain2048.Tests
             Assert.Equal("149", game.Text("PanelMain/Top/RemainingTip/Text"));
 
             // A press on a control launches nothing, and no box comes while the game is paused.
-            game.Run("click PanelMain/Top/BtnSetting", "wait 0.3");
+            game.Run("click PanelMain/Top/BtnDouble", "wait 0.3");
             Assert.Equal(7, game.BoxCount);
-            game.Run("press 540", "release", "wait 1");
+            game.Run("click PanelMain/Top/BtnSetting", "press 540", "release", "wait 1");
             Assert.Equal(7, game.BoxCount);
         }
 
@@ -62,8 +63,11 @@ namespace proBrain2048.Tests
         public void DoubleRaisesTheBoxItTouches()
         {
             Game game = Game.Start().Play();
+            // The "+" shows only once the count is down to zero.
+            Assert.False(game.Find("PanelMain/Top/BtnDoubleAdd").gameObject.activeSelf);
             game.Run("click PanelMain/Top/BtnDouble");
             Assert.Equal("0", game.Text("PanelMain/Top/BtnDouble/Num"));
+            Assert.True(game.Find("PanelMain/Top/BtnDoubleAdd").gameObject.activeSelf);
             Assert.Equal("19", game.BoxTexture(5));
 
             game.Launch();

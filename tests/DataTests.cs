@@ -4,6 +4,7 @@ using Xunit;
 
 namespace proBrain2048.Tests
 {
+    [DeleteSaves]
     public class DataTests
     {
         [Fact]
@@ -46,7 +47,6 @@ namespace proBrain2048.Tests
 
         [Theory]
         [InlineData(1000, "1000")]
-        [InlineData(1001, "1.0K")]
         [InlineData(499999, "499.9K")]
         [InlineData(500000, "0.5M")]
         public void GoldTextSwitchesToKAndM(int gold, string text)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using lygame;
@@ -12,12 +13,33 @@ using Xunit;
 
 namespace proBrain2048.Tests
 {
+    /// <summary>Removes the save folders that the test's games made, when the test ends.</summary>
+    public class DeleteSavesAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+    {
+        public override void After(MethodInfo methodUnderTest)
+        {
+            foreach (string dir in Game.Dirs)
+            {
+                if (Directory.Exists(dir))
+                {
+                    Directory.Delete(dir, true);
+                }
+            }
+            Game.Dirs.Clear();
+        }
+    }
+
     /// <summary>
     /// A fresh scene through the host: the game's singletons emptied, no ad ready, a save folder
-    /// of its own unless a restart passes the old one.
+    /// of its own unless a restart passes the old one. A command after which the host prints an
+    /// error or finds no control fails the test.
     /// </summary>
     public class Game
     {
+        public static readonly List<string> Dirs = new List<string>();
+
+        readonly StringWriter m_out = new StringWriter();
+
         public GameHost Host { get; private set; }
         public string Dir { get; private set; }
 
@@ -31,8 +53,9 @@ namespace proBrain2048.Tests
             LyAds.SetReadyForTest(false);
             UnityEngine.Random.InitState(7);
             Game game = new Game { Dir = dir ?? Path.Combine(Path.GetTempPath(), "pb2048-" + Guid.NewGuid().ToString("N")) };
+            Dirs.Add(game.Dir);
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", game.Dir);
-            game.Host = new GameHost(new StringWriter());
+            game.Host = new GameHost(game.m_out);
             game.Host.Build();
             return game;
         }
@@ -46,7 +69,9 @@ namespace proBrain2048.Tests
         {
             foreach (string line in lines)
             {
+                m_out.GetStringBuilder().Clear();
                 Host.Run(line);
+                Assert.DoesNotMatch("(?m)^(error:|no control)", m_out.ToString());
             }
         }
 

@@ -5,6 +5,7 @@ using Xunit;
 
 namespace proBrain2048.Tests
 {
+    [DeleteSaves]
     public class PanelTests
     {
         [Fact]

@@ -6,6 +6,7 @@ using Xunit;
 
 namespace proBrain2048.Tests
 {
+    [DeleteSaves]
     public class PopupTests
     {
         static Game __GiftOpen()
@@ -57,6 +58,7 @@ namespace proBrain2048.Tests
             game.AddFreeBox(BoxType.num262144);
             game.Run("hit 6 7");
             Assert.Null(game.Find("PanelGetting"));
+            Assert.NotNull(game.Find("PanelMax"));
             game.Run("click PanelMax/BtnGread");
             Assert.Null(game.Find("PanelMax"));
             Assert.Equal("18", game.BoxTexture(6));

@@ -5,6 +5,7 @@ using Xunit;
 
 namespace proBrain2048.Tests
 {
+    [DeleteSaves]
     public class StartTests
     {
         [Fact]
@@ -33,6 +34,7 @@ namespace proBrain2048.Tests
             Game game = Game.Start().Play();
             game.AddFreeBox(BoxType.num8);
             game.AddFreeBox(BoxType.num8);
+            PlayerPrefs.SetInt("CurLevel", 3);
             game.Run("hit 6 7", "key Q");
             Assert.Equal(0, PlayerPrefs.GetInt("MyBest"));
 

@@ -6,6 +6,7 @@ using Xunit;
 
 namespace proBrain2048.Tests
 {
+    [DeleteSaves]
     public class ToolsTests
     {
         [Fact]

@@ -175,7 +175,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Loads Resources/path with the first extension found: .prefab (a layout: one line per
-        /// object, its path from the root "." then its component names), .png/.jpg, .wav or .txt.
+        /// object, its path from the root "." then its component names, or "inactive" for an object
+        /// that starts inactive), .png/.jpg, .wav or .txt.
         /// </summary>
         public static Object Load(string path)
         {
@@ -233,6 +234,11 @@ namespace UnityEngine
                 }
                 for (int i = 1; i < words.Length; i++)
                 {
+                    if (words[i] == "inactive")
+                    {
+                        go.SetActive(false);
+                        continue;
+                    }
                     Type type = typeof(Object).Assembly.GetType("UnityEngine." + words[i]) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + words[i]);
                     typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(go, null);
                 }
