@@ -221,8 +221,7 @@ namespace proBrain2048
 
 
         /// <summary>
-        /// On error the callback is never invoked, so the caller gets no signal that the load
-        /// failed.
+        /// On error the callback gets null, so the caller knows the load failed.
         /// </summary>
         IEnumerator LoadImage(string pathf, Action<object> callback)
         {
@@ -233,7 +232,7 @@ namespace proBrain2048
                 {
                     if (callback != null)
                     {
-
+                        callback(null);
                     }
                 }
                 else if (www.isDone && callback != null)
@@ -249,7 +248,7 @@ namespace proBrain2048
             using (UnityWebRequest www = UnityWebRequest.Get(pathf))
             {
                 yield return www.Send();
-                if (www.isNetworkError)
+                if (www.isNetworkError || www.isHttpError)
                 {
 
                     Debug.Log(www.error);

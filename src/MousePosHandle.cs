@@ -112,9 +112,8 @@ namespace proBrain2048
         }
         void __EtnerUICheck()
         {
-            // Reads touch 0 even for mouse-button input, so it needs an active touch; with no
-            // touch this call throws.
-            int temFingerId = Input.GetTouch(0).fingerId;
+            // Touch 0 where there is one, else the mouse's pointer (-1).
+            int temFingerId = Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1;
             if (EventSystem.current.IsPointerOverGameObject(temFingerId))
             {
                 m_isEnterUI = true;

@@ -91,9 +91,8 @@ namespace proBrain2048
             float temNum = Random.Range(0.0f, 100.0f);
             
             float _temMax  = Mathf.Min(max, 4);
-            // Random.Range on floats can return the max itself, so the int cast gives max in rare
-            // cases; 3 can appear even when max is 3.
-            return (BoxType)(int)Random.Range(0.0f, _temMax);
+            // Random.Range on ints leaves the max out.
+            return (BoxType)Random.Range(0, (int)_temMax);
         }
 
 

@@ -218,7 +218,7 @@ namespace proBrain2048
         /// <returns></returns>
         public GameObject ResourcesLoad(string str)
         {
-            return __ResourcesLoad(str, Vector3.zero, new Quaternion(0, 0, 0, 0), null);
+            return __ResourcesLoad(str, Vector3.zero, Quaternion.identity, null);
         }
 
         /// <summary>

@@ -35,11 +35,17 @@ namespace proBrain2048.Tests
             Assert.Equal("9", game.Text("PanelMain/Top/RemainingTip/tipTxt"));
             Assert.Equal("149", game.Text("PanelMain/Top/RemainingTip/Text"));
 
+            // A mouse with no touch screen, as on a desktop, launches the same way.
+            Input.SetTouchScreen(false);
+            game.Run("press 540", "move 0", "release", "wait 0.3");
+            Assert.Equal(-1.5f, game.Box(6).localPosition.x);
+            Assert.Equal(8, game.BoxCount);
+
             // A press on a control launches nothing, and no box comes while the game is paused.
             game.Run("click PanelMain/Top/BtnDouble", "wait 0.3");
-            Assert.Equal(7, game.BoxCount);
+            Assert.Equal(8, game.BoxCount);
             game.Run("click PanelMain/Top/BtnSetting", "press 540", "release", "wait 1");
-            Assert.Equal(7, game.BoxCount);
+            Assert.Equal(8, game.BoxCount);
         }
 
         [Fact]

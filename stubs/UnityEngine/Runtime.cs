@@ -48,6 +48,7 @@ namespace UnityEngine
     {
         static KeyCode s_key;
         static TouchPhase? s_phase;
+        static bool s_touchScreen = true;
         internal static bool s_onControl;
         public static Vector3 mousePosition { get; private set; }
 
@@ -55,7 +56,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => button == 0 && s_phase == TouchPhase.Began;
         public static bool GetMouseButton(int button) => button == 0 && (s_phase == TouchPhase.Began || s_phase == TouchPhase.Moved);
         public static bool GetMouseButtonUp(int button) => button == 0 && s_phase == TouchPhase.Ended;
-        public static int touchCount => s_phase == null ? 0 : 1;
+        public static int touchCount => s_phase == null || !s_touchScreen ? 0 : 1;
 
         public static Touch GetTouch(int index)
         {
@@ -72,6 +73,12 @@ namespace UnityEngine
             s_phase = phase;
             s_onControl = onControl;
             mousePosition = new Vector3(x, Screen.height / 4f, 0);
+        }
+
+        /// <summary>Not Unity's: false makes the host's press mouse button 0 alone, with no touch, as on a desktop.</summary>
+        public static void SetTouchScreen(bool touchScreen)
+        {
+            s_touchScreen = touchScreen;
         }
 
         /// <summary>Not Unity's: the host's key press for the next frame.</summary>

@@ -110,10 +110,10 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
 
-        /// <summary>True while the host's press is on a control.</summary>
+        /// <summary>True while the host's press is on a control: touch 0, or the mouse (-1).</summary>
         public bool IsPointerOverGameObject(int pointerId)
         {
-            return pointerId == 0 && Input.touchCount > 0 && Input.s_onControl;
+            return (pointerId == -1 || pointerId == 0 && Input.touchCount > 0) && Input.s_onControl;
         }
     }
 }

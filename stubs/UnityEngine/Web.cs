@@ -1,5 +1,5 @@
 // Stand-in for Unity's WWW and UnityWebRequest: file:// URLs read from disk, http(s) through
-// .NET's HttpClient; a failure sets error (and isNetworkError).
+// .NET's HttpClient; a failure sets error, and isHttpError for an HTTP error status, else isNetworkError.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -61,7 +61,8 @@ namespace UnityEngine.Networking
 
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
         public string error { get; private set; }
-        public bool isNetworkError => error != null;
+        public bool isNetworkError => error != null && !isHttpError;
+        public bool isHttpError { get; private set; }
 
         public static UnityWebRequest Get(string url)
         {
@@ -76,6 +77,7 @@ namespace UnityEngine.Networking
                 if (t.IsFaulted)
                 {
                     error = t.Exception.InnerException.Message;
+                    isHttpError = (t.Exception.InnerException as HttpRequestException)?.StatusCode != null;
                 }
                 else
                 {
