@@ -40,6 +40,7 @@ namespace proBrain2048.Tests
             game.Run("press 540", "move 0", "release", "wait 0.3");
             Assert.Equal(-1.5f, game.Box(6).localPosition.x);
             Assert.Equal(8, game.BoxCount);
+            Input.SetTouchScreen(true);
 
             // A press on a control launches nothing, and no box comes while the game is paused.
             game.Run("click PanelMain/Top/BtnDouble", "wait 0.3");
