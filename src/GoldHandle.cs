@@ -80,9 +80,9 @@ namespace proBrain2048
        /// <summary>
        /// Sets the value in memory only; nothing is saved until a later write.
        /// </summary>
-       void __SetKey(int key)
+       void __SetParameter1(int Parameter1)
         {
-            m_myParameter1 = key;
+            m_myParameter1 = Parameter1;
         }
         void __SetParameter2(int Parameter2)
         {

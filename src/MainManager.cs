@@ -180,7 +180,7 @@ namespace proBrain2048
             {
                 SingleBoxHandle box = __CreateBox(data.pos, data.type);
                 box.SetRota(data.rota);
-                box.SetStatic(boxState.Free);
+                box.SetState(boxState.Free);
                 box.SwitchFree(true);
             }
             UIManager.Instance.UpdatePanelMain();
@@ -212,7 +212,7 @@ namespace proBrain2048
         {
             UIManager.Instance.Minus(1);
             __SaveJson();
-            if (m_listBox.FindAll(b => b.GetStatic() == boxState.Free).Count >= FAIL_COUNT)
+            if (m_listBox.FindAll(b => b.GetState() == boxState.Free).Count >= FAIL_COUNT)
             {
                 UIManager.Instance.ShowPanel<PanelFail>(panelLevel.Normal);
                 return;
@@ -232,7 +232,7 @@ namespace proBrain2048
         void __CheckBox(SingleBoxHandle box, Transform other)
         {
             SingleBoxHandle otherBox = __FindBox(other);
-            if (otherBox == null || !m_listBox.Contains(box) || box.GetStatic() != boxState.Free || otherBox.GetStatic() != boxState.Free)
+            if (otherBox == null || !m_listBox.Contains(box) || box.GetState() != boxState.Free || otherBox.GetState() != boxState.Free)
             {
                 return;
             }
@@ -320,7 +320,7 @@ namespace proBrain2048
             List<InitBoxData> list = new List<InitBoxData>();
             foreach (SingleBoxHandle box in m_listBox)
             {
-                if (box.GetStatic() == boxState.Free)
+                if (box.GetState() == boxState.Free)
                 {
                     list.Add(new InitBoxData(box.GetTran().localPosition, box.GetTran().localEulerAngles, box.GetType()));
                 }

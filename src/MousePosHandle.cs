@@ -14,7 +14,7 @@ namespace proBrain2048
 
         private Vector2 m_v2Scene;
         private Vector3 targetScreenPoint;
-        private float m_v2MousePosX;
+        private float m_fMousePosX;
         private SingleBoxHandle m_curBox;
         private bool m_isEnterUI = false;
         public void Init()
@@ -66,11 +66,11 @@ namespace proBrain2048
 
                     // The press x is the start point; the box moves by the distance dragged, not
                     // to the finger's position.
-                    m_v2MousePosX = Input.mousePosition.x;
+                    m_fMousePosX = Input.mousePosition.x;
                     if (m_curBox != null)
                     {
                         m_curBox.SwitchFree(false);
-                        m_curBox.SetStatic(boxState.Picking);
+                        m_curBox.SetState(boxState.Picking);
                     }
                     
                 }
@@ -81,7 +81,7 @@ namespace proBrain2048
                 if ( m_isEnterUI == false && m_curBox!=null)
                 {
                     //计算x轴
-                    float sizeX = Input.mousePosition.x - m_v2MousePosX;
+                    float sizeX = Input.mousePosition.x - m_fMousePosX;
                     // Dragging across the whole screen width moves 6 world units, kept within
                     // -1.5..1.5. A 1080-pixel screen dragged 270 pixels gives 1.5.
                     float posX = sizeX / m_v2Scene.x * 6;
@@ -98,7 +98,7 @@ namespace proBrain2048
                 if (m_curBox != null && m_isEnterUI == false)
                 {
                     MainManager.Instance.SwitchCurBoxLight(false);
-                    m_curBox.SetStatic(boxState.Free);
+                    m_curBox.SetState(boxState.Free);
                     m_curBox.SwitchFree(false);
                     m_curBox.Launch();
                     // The box is cleared at once so a second release cannot launch it again; the
@@ -142,7 +142,7 @@ namespace proBrain2048
             // Must match the RegisterUpdate in __Init, or the old __Update keeps running after
             // teardown.
             MainManager.Instance.UnregisterUpdate(__Update);
-            m_v2MousePosX = 0;
+            m_fMousePosX = 0;
             
             m_curBox = null;
         }

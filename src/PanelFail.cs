@@ -17,7 +17,7 @@ namespace proBrain2048
         private Text m_txtScoend;
         private Image m_imgScend;
         
-        float m_intTime;
+        float m_fTime;
 
 
 
@@ -35,7 +35,7 @@ namespace proBrain2048
             m_imgScend = m_myTran.Find("TimeCircle/Time").GetComponent<Image>();
             // The countdown is reset on every init, and the ring is drawn full to match 10
             // seconds.
-            m_intTime = 10;
+            m_fTime = 10;
             m_imgScend.fillAmount = 1.0f;
             MainManager.Instance.RegisterOneSecond(__OnSecond);
             // The revive button only shows when the ad for AdList[4] is ready at the moment the
@@ -60,17 +60,17 @@ namespace proBrain2048
         }
         void __OnSecond()
         {
-            if (m_intTime>0)
+            if (m_fTime>0)
             {
-                m_intTime--;
+                m_fTime--;
                 // 10 ticks bring the ring from full to empty; after 7 seconds, 3 is left, so the
                 // fill is 0.3.
-                float num = m_intTime / 10.0f;
+                float num = m_fTime / 10.0f;
                 m_imgScend.fillAmount = num;
-                m_txtScoend.text = m_intTime.ToString();
+                m_txtScoend.text = m_fTime.ToString();
                 // When time runs out this behaves like pressing "No thanks". The >0 check above
                 // stops it from firing twice.
-                if (m_intTime <= 0)
+                if (m_fTime <= 0)
                 {
                     __OnNoThank();
                 }

@@ -34,10 +34,10 @@ namespace proBrain2048 {
         }
 
         protected override void _AddEvent() {
-            m_btnAgain.onClick.AddListener(__OnAngle);
+            m_btnAgain.onClick.AddListener(__OnAgain);
         }
 
-        private void __OnAngle() {
+        private void __OnAgain() {
             // Hides this panel before restarting, so the restart runs with the panel already gone.
             UIManager.Instance.HidePanel<PanelScore>();
 

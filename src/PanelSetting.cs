@@ -5,7 +5,7 @@ using lygame;
 namespace proBrain2048 {
     public class PanelSetting : BasePanel {
         Toggle m_togSound;
-        Toggle m_togMouseBg;
+        Toggle m_togBgSound;
         Toggle m_togShake;
         Button m_btnComfirm;
 
@@ -15,7 +15,7 @@ namespace proBrain2048 {
 
         protected override void _OnInit() {
             m_togSound = m_myTran.Find("Toggle2").GetComponent<Toggle>();
-            m_togMouseBg = m_myTran.Find("Toggle3").GetComponent<Toggle>();
+            m_togBgSound = m_myTran.Find("Toggle3").GetComponent<Toggle>();
             m_togShake = m_myTran.Find("Toggle1").GetComponent<Toggle>();
             m_btnComfirm = m_myTran.Find("BtnComfirm").GetComponent<Button>();
             // Listeners are attached here, before _AddEvent sets isOn, so restoring the saved
@@ -34,13 +34,13 @@ namespace proBrain2048 {
             // A missing key reads as empty, which is not "false", so each switch starts on until
             // it is turned off.
             m_togSound.isOn = PlayerPrefs.GetString("FMouseSwitch") != "false";
-            m_togMouseBg.isOn = PlayerPrefs.GetString("BGSoundSwitch") != "false";
+            m_togBgSound.isOn = PlayerPrefs.GetString("BGSoundSwitch") != "false";
             m_togShake.isOn = PlayerPrefs.GetString("ShakeSwitch") != "false";
         }
 
         private void MyAddEvent() {
             m_togSound.onValueChanged.AddListener(__OnSound);
-            m_togMouseBg.onValueChanged.AddListener(__OnMouseBg);
+            m_togBgSound.onValueChanged.AddListener(__OnBgSound);
             m_togShake.onValueChanged.AddListener(__OnShake);
             m_btnComfirm.onClick.AddListener(__OnComfirm);
         }
@@ -66,7 +66,7 @@ namespace proBrain2048 {
             ToolsManager.Instance.SwitchAudio(bo);
         }
 
-        private void __OnMouseBg(bool bo) {
+        private void __OnBgSound(bool bo) {
             ToolsManager.Instance.SwitchBgAudio(bo);
             if(bo) {
                 PlayerPrefs.SetString("BGSoundSwitch", "true");

@@ -49,12 +49,12 @@ namespace proBrain2048
             m_tranBox.localEulerAngles = rota;
         }
 
-        public boxState GetStatic()
+        public boxState GetState()
         {
             return m_curState;
         }
 
-        public void SetStatic(boxState state)
+        public void SetState(boxState state)
         {
             m_curState = state;
         }

@@ -115,7 +115,7 @@ namespace proBrain2048.Tests
         public void AddFreeBox(BoxType type)
         {
             SingleBoxHandle box = MainManager.Instance.CreateBox(Vector3.zero, type);
-            box.SetStatic(boxState.Free);
+            box.SetState(boxState.Free);
         }
     }
 }
