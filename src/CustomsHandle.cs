@@ -49,9 +49,9 @@ namespace proBrain2048
         {
             __ToWin(bo);
         }
-        public void ToFalied()
+        public void ToFailed()
         {
-            __ToFalied();
+            __ToFailed();
         }
         public void CountToCreateBox()
         {
@@ -117,7 +117,7 @@ namespace proBrain2048
         {
             
         }
-        private void __ToFalied()
+        private void __ToFailed()
         {
            
         }

@@ -30,7 +30,7 @@ namespace proBrain2048 {
         numBomb,
     }
 
-    public enum GifeType {
+    public enum GiftType {
         red,
         thank,
         god

@@ -37,9 +37,9 @@ namespace proBrain2048
 
         public Color[] defaultHouseBgColor;
 
-        public void ReadPictrue(int index, RawImage raw)
+        public void ReadPicture(int index, RawImage raw)
         {
-            __ReadPictrue(index, raw);
+            __ReadPicture(index, raw);
         }
 
         public void ReadNetImage(string pathf, Action<object> callback)
@@ -48,9 +48,9 @@ namespace proBrain2048
 
         }
 
-        public void ReadWinPictrue(RawImage raw)
+        public void ReadWinPicture(RawImage raw)
         {
-            __ReadWinPictrue(raw);
+            __ReadWinPicture(raw);
         }
 
         public void ReadNetImage2(string pathf, Vector2 size, RawImage raw)
@@ -101,7 +101,7 @@ namespace proBrain2048
 
         void FixedUpdate()
         {
-            ToolsManager.Instance.FixedUpdata();
+            ToolsManager.Instance.FixedUpdate();
         }
 
 
@@ -143,7 +143,7 @@ namespace proBrain2048
         /// </summary>
         /// <param name="index"></param>
         /// <param name="raw"></param>
-        void __ReadPictrue(int index, RawImage raw)
+        void __ReadPicture(int index, RawImage raw)
         {
             // A bundled picture takes priority; the persistentDataPath file is read only when no
             // resource exists for the index.
@@ -179,7 +179,7 @@ namespace proBrain2048
         }
 
 
-        void __ReadWinPictrue(RawImage raw)
+        void __ReadWinPicture(RawImage raw)
         {
             string _Path = "file:///" + Application.persistentDataPath + "/Win.jpg";
             StartCoroutine(LoadImage(_Path, raw));
@@ -258,11 +258,11 @@ namespace proBrain2048
                     //有网络就下载图片
                     //下载长宽高
                     int width = (int)size.x;//宽
-                    int heigth = (int)size.y;//高
+                    int height = (int)size.y;//高
                     byte[] data = www.downloadHandler.data;//把图片像素转为数据流
                     // The size only sets the initial texture; LoadImage resizes it to the decoded
                     // image. raw must not be null.
-                    Texture2D tex = new Texture2D(width, heigth);
+                    Texture2D tex = new Texture2D(width, height);
 
                     //LoadImage执行完成之后会自动修改Texture2D的长宽高  
                     tex.LoadImage(data);

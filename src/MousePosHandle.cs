@@ -58,7 +58,7 @@ namespace proBrain2048
                 
                 // Touches that start on UI are ignored for the whole press, until release clears
                 // the flag.
-                __EtnerUICheck();
+                __EnterUICheck();
                 if (m_isEnterUI == false )
                {
 
@@ -110,7 +110,7 @@ namespace proBrain2048
                 m_isEnterUI = false;
             }
         }
-        void __EtnerUICheck()
+        void __EnterUICheck()
         {
             // Touch 0 where there is one, else the mouse's pointer (-1).
             int temFingerId = Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1;

@@ -14,8 +14,8 @@ namespace proBrain2048
     {
         private Button m_btnResurgence;
         private Button m_btnNoThank;
-        private Text m_txtScoend;
-        private Image m_imgScend;
+        private Text m_txtSecond;
+        private Image m_imgSecond;
         
         float m_fTime;
 
@@ -31,12 +31,12 @@ namespace proBrain2048
 
             m_btnResurgence = m_myTran.Find("BtnResurgence").GetComponent<Button>();
             m_btnNoThank = m_myTran.Find("BtnNoThank").GetComponent<Button>();
-            m_txtScoend = m_myTran.Find("Text").GetComponent<Text>();
-            m_imgScend = m_myTran.Find("TimeCircle/Time").GetComponent<Image>();
+            m_txtSecond = m_myTran.Find("Text").GetComponent<Text>();
+            m_imgSecond = m_myTran.Find("TimeCircle/Time").GetComponent<Image>();
             // The countdown is reset on every init, and the ring is drawn full to match 10
             // seconds.
             m_fTime = 10;
-            m_imgScend.fillAmount = 1.0f;
+            m_imgSecond.fillAmount = 1.0f;
             MainManager.Instance.RegisterOneSecond(__OnSecond);
             // The revive button only shows when the ad for AdList[4] is ready at the moment the
             // panel opens.
@@ -66,8 +66,8 @@ namespace proBrain2048
                 // 10 ticks bring the ring from full to empty; after 7 seconds, 3 is left, so the
                 // fill is 0.3.
                 float num = m_fTime / 10.0f;
-                m_imgScend.fillAmount = num;
-                m_txtScoend.text = m_fTime.ToString();
+                m_imgSecond.fillAmount = num;
+                m_txtSecond.text = m_fTime.ToString();
                 // When time runs out this behaves like pressing "No thanks". The >0 check above
                 // stops it from firing twice.
                 if (m_fTime <= 0)
@@ -86,8 +86,8 @@ namespace proBrain2048
 
         void __OnResurgence()
         {
-            OpenAdResultCallback resultCallback = (isSucces) => {
-                if (!isSucces)
+            OpenAdResultCallback resultCallback = (isSuccess) => {
+                if (!isSuccess)
                 {
                     LyGames.showToast("暂无视频广告，请稍后再试");
                 }

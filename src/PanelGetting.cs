@@ -40,13 +40,13 @@ namespace proBrain2048
             m_tranBox = m_myTran.Find("box").transform;
             m_txtBoxNum = m_myTran.Find("Text").GetComponent<Text>();
             m_matBox = m_tranBox.GetComponent<MeshRenderer>().material;
-            __CountGife();
+            __CountGift();
             // The game is paused while the popup is shown; _OnDestroy sets the time scale back to
             // 1.
             Time.timeScale = 0;
         }
         
-        private void __CountGife()
+        private void __CountGift()
         {
             // About half the draws pick bomb (a value over 50 out of 0–100). Bomb adds to
             // Parameter2 and heart adds to Parameter1.
@@ -84,9 +84,9 @@ namespace proBrain2048
         private void __OnDouble()
         {
 
-            OpenAdResultCallback resultCallback = (isSucces) =>
+            OpenAdResultCallback resultCallback = (isSuccess) =>
             {
-                if (!isSucces)
+                if (!isSuccess)
                 {
                     LyGames.showToast("暂无视频广告，请稍后再试");
                 }

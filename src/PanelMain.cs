@@ -23,7 +23,7 @@ namespace proBrain2048
         private Text m_txtDouble;
         private Text m_txtBomb;
         private Text m_txtBest;
-        private Text m_txtSouce;
+        private Text m_txtScore;
         private Text m_txtRemaining;
         private Text m_txtGetGodTip;
         private GameObject m_objAddDouble;
@@ -64,7 +64,7 @@ namespace proBrain2048
             m_txtDouble = m_myTran.Find("Top/BtnDouble/Num").GetComponent<Text>();
             m_txtBomb= m_myTran.Find("Top/BtnBomb/Num").GetComponent<Text>();
             m_txtBest = m_myTran.Find("Top/Souce/TheBest").GetComponent<Text>();
-            m_txtSouce= m_myTran.Find("Top/Souce/Text").GetComponent<Text>();
+            m_txtScore= m_myTran.Find("Top/Souce/Text").GetComponent<Text>();
             m_txtTest1 = m_myTran.Find("Text1").GetComponent<Text>();
             m_txtTest2 = m_myTran.Find("Text2").GetComponent<Text>();
             m_txtTest3 = m_myTran.Find("Text3").GetComponent<Text>();
@@ -75,7 +75,7 @@ namespace proBrain2048
             m_objAddDouble = m_myTran.Find("Top/BtnDoubleAdd").gameObject;
             m_objAddBomb= m_myTran.Find("Top/BtnBombAdd").gameObject;
 
-            m_txtSouce.text = DataManager.Instance.GetGold().ToString();
+            m_txtScore.text = DataManager.Instance.GetGold().ToString();
             m_intBest = DataManager.Instance.GetBest();
             m_txtBest.text = m_intBest.ToString();
             m_txtDouble.text = DataManager.Instance.GetParameter1().ToString();
@@ -116,7 +116,7 @@ namespace proBrain2048
 
         void __UpdateData()
         {
-            m_txtSouce.text = DataManager.Instance.GetGold().ToString();
+            m_txtScore.text = DataManager.Instance.GetGold().ToString();
             m_intBest = DataManager.Instance.GetBest();
             m_txtBest.text = m_intBest.ToString();
             m_txtDouble.text = DataManager.Instance.GetParameter1().ToString();
@@ -130,9 +130,9 @@ namespace proBrain2048
         private void __MoneyChange(string  str)
         {
             int money = DataManager.Instance.GetGold();
-            if (m_txtSouce != null)
+            if (m_txtScore != null)
             {
-                m_txtSouce.text = money.ToString();
+                m_txtScore.text = money.ToString();
             }
             // Best follows gold live: when the score passes the shown best, the new best is saved
             // at once.
@@ -180,8 +180,8 @@ namespace proBrain2048
                     }
                     else
                     {
-                        OpenAdResultCallback resultCallback = (isSucces) => {
-                            if (!isSucces)
+                        OpenAdResultCallback resultCallback = (isSuccess) => {
+                            if (!isSuccess)
                             {
                                 LyGames.showToast("暂无视频广告，请稍后再试");
                             }
@@ -215,8 +215,8 @@ namespace proBrain2048
                     }
                     else
                     {
-                        OpenAdResultCallback resultCallback = (isSucces) => {
-                            if (!isSucces)
+                        OpenAdResultCallback resultCallback = (isSuccess) => {
+                            if (!isSuccess)
                             {
                                 LyGames.showToast("暂无视频广告，请稍后再试");
                             }

@@ -40,8 +40,8 @@ namespace proBrain2048
 
         private void __OnOpen()
         {
-            OpenAdResultCallback resultCallback = (isSucces) => {
-                if (!isSucces)
+            OpenAdResultCallback resultCallback = (isSuccess) => {
+                if (!isSuccess)
                 {
                     LyGames.showToast("暂无视频广告，请稍后再试");
                 }

@@ -7,7 +7,7 @@ namespace proBrain2048 {
         Toggle m_togSound;
         Toggle m_togBgSound;
         Toggle m_togShake;
-        Button m_btnComfirm;
+        Button m_btnConfirm;
 
         public PanelSetting() {
             ABpath("Panel/PanelSetting");
@@ -17,7 +17,7 @@ namespace proBrain2048 {
             m_togSound = m_myTran.Find("Toggle2").GetComponent<Toggle>();
             m_togBgSound = m_myTran.Find("Toggle3").GetComponent<Toggle>();
             m_togShake = m_myTran.Find("Toggle1").GetComponent<Toggle>();
-            m_btnComfirm = m_myTran.Find("BtnComfirm").GetComponent<Button>();
+            m_btnConfirm = m_myTran.Find("BtnComfirm").GetComponent<Button>();
             // Listeners are attached here, before _AddEvent sets isOn, so restoring the saved
             // values also fires the handlers and rewrites the same prefs.
             CountIsOn();
@@ -42,7 +42,7 @@ namespace proBrain2048 {
             m_togSound.onValueChanged.AddListener(__OnSound);
             m_togBgSound.onValueChanged.AddListener(__OnBgSound);
             m_togShake.onValueChanged.AddListener(__OnShake);
-            m_btnComfirm.onClick.AddListener(__OnComfirm);
+            m_btnConfirm.onClick.AddListener(__OnConfirm);
         }
 
         private void __OnReset() {
@@ -87,7 +87,7 @@ namespace proBrain2048 {
 
         }
 
-        private void __OnComfirm() {
+        private void __OnConfirm() {
             UIManager.Instance.HidePanel<PanelSetting>();
         }
 

@@ -5,7 +5,7 @@ namespace proBrain2048
 {
     /// <summary>
     /// Saves what the render textures hold as JPG files in persistentDataPath, where MainMono's
-    /// ReadPictrue (House{index}.jpg) and ReadWinPictrue (Win.jpg) read them back.
+    /// ReadPicture (House{index}.jpg) and ReadWinPicture (Win.jpg) read them back.
     /// </summary>
     public class PictureHandle
     {
@@ -18,13 +18,13 @@ namespace proBrain2048
             Com = com;
         }
 
-        public Texture SavePictrue(int index)
+        public Texture SavePicture(int index)
         {
             m_texGet = __Save(Com.m_renGet, "/House" + index + ".jpg");
             return m_texGet;
         }
 
-        public Texture SaveWinPictrue()
+        public Texture SaveWinPicture()
         {
             m_texWin = __Save(Com.m_renWin, "/Win.jpg");
             return m_texWin;

@@ -62,7 +62,7 @@ namespace proBrain2048
             EH.RemoveAtAll();
         }
 
-        public void FixedUpdata()
+        public void FixedUpdate()
         {
             // Skips the camera update when Init has not created the camera handle yet.
             if (CaH != null)
@@ -72,14 +72,14 @@ namespace proBrain2048
         }
 
         //保存图片
-        public Texture SavePictrue(int index)
+        public Texture SavePicture(int index)
         {
-            return PH.SavePictrue(index);
+            return PH.SavePicture(index);
         }
 
-        public Texture SaveWinPictrue()
+        public Texture SaveWinPicture()
         {
-            return PH.SaveWinPictrue();
+            return PH.SaveWinPicture();
         }
 
         public void SetComponent(MainMono com)
@@ -241,9 +241,9 @@ namespace proBrain2048
             __DestroyObj(obj);
         }
 
-        public void GetPictrue(int index, RawImage raw)
+        public void GetPicture(int index, RawImage raw)
         {
-            Com.ReadPictrue(index, raw);
+            Com.ReadPicture(index, raw);
         }
 
         public void ReadNetImage2(string pathf, Vector2 size, RawImage raw)

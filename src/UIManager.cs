@@ -268,9 +268,9 @@ namespace proBrain2048
         void __SetRedEnvelopeCur(float money) {
             // Like the other forwarding helpers here, this does nothing when the target panel is
             // not open.
-            PanelRedEnvelope redenvelpoe = GetPanel<PanelRedEnvelope>();
-            if (redenvelpoe != null) {
-                redenvelpoe.SetCurGet(money);
+            PanelRedEnvelope panel = GetPanel<PanelRedEnvelope>();
+            if (panel != null) {
+                panel.SetCurGet(money);
             }
         }
 
@@ -294,10 +294,10 @@ namespace proBrain2048
 
         void __isOpenRedPacket(bool isOpen)
         {
-            PanelGetGod isOpenr = GetPanel<PanelGetGod>();
-            if (isOpenr != null)
+            PanelGetGod panel = GetPanel<PanelGetGod>();
+            if (panel != null)
             {
-                isOpenr.IsOpenRedPacket(isOpen);
+                panel.IsOpenRedPacket(isOpen);
             }
         }
 

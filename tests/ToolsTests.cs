@@ -93,19 +93,19 @@ namespace proBrain2048.Tests
             Texture2D shot = new Texture2D(2, 2);
             shot.LoadImage(new byte[] { 1, 2, 3 });
             Graphics.Blit(shot, game.Host.Main.m_renGet);
-            ToolsManager.Instance.SavePictrue(40);
+            ToolsManager.Instance.SavePicture(40);
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(game.Dir, "House40.jpg")));
 
             RawImage saved = new GameObject("saved").AddComponent<RawImage>();
             RawImage missing = new GameObject("missing").AddComponent<RawImage>();
-            ToolsManager.Instance.GetPictrue(40, saved);
-            ToolsManager.Instance.GetPictrue(41, missing);
+            ToolsManager.Instance.GetPicture(40, saved);
+            ToolsManager.Instance.GetPicture(41, missing);
             game.Run("wait 0.1");
             Assert.Equal(new byte[] { 1, 2, 3 }, ((Texture2D)saved.texture).EncodeToJPG());
             Assert.Equal("6666667", missing.texture.name);
 
-            ToolsManager.Instance.SaveWinPictrue();
-            game.Host.Main.ReadWinPictrue(missing);
+            ToolsManager.Instance.SaveWinPicture();
+            game.Host.Main.ReadWinPicture(missing);
             object read = null;
             game.Host.Main.ReadNetImage("file://" + Path.Combine(game.Dir, "House40.jpg"), t => read = t);
             ToolsManager.Instance.ReadNetImage2("file://" + Path.Combine(game.Dir, "House40.jpg"), new Vector2(4, 4), saved);

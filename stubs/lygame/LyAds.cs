@@ -5,7 +5,7 @@ using System;
 
 namespace lygame
 {
-    public delegate void OpenAdResultCallback(bool isSucces);
+    public delegate void OpenAdResultCallback(bool isSuccess);
     public delegate void OnAdCloseCallback(bool isReward);
 
     public static class LyAds
