@@ -88,7 +88,7 @@ namespace proBrain2048
 
         public static InitBoxData[] InitBoxList2 = new InitBoxData[]
         {
-            new InitBoxData(new Vector3(0.51f,3.43f,9.19f),new Vector3(0, 0, 0),BoxType.num4),
+            new InitBoxData(new Vector3(0.51f,3.43f,9.19f),Vector3.zero,BoxType.num4),
             new InitBoxData(new Vector3(1.51f,3.43f,10.279f),Vector3.zero,BoxType.num4),
             new InitBoxData(new Vector3(-1.565339f,3.43f,9.177666f),Vector3.zero,BoxType.num4),
             new InitBoxData(new Vector3(-0.5600001f,3.43f,10.28467f),Vector3.zero,BoxType.num4),

@@ -82,8 +82,7 @@ namespace proBrain2048
             int level = __GetCurLevel();
             // The level is saved before the re-entry below, so __EnterGame reads the new value
             // back through __GetCurLevel.
-            int temLv = level + 1;
-            PlayerPrefs.SetInt("CurLevel", temLv);
+            PlayerPrefs.SetInt("CurLevel", level + 1);
             // Exiting clears gold, saved json and all boxes before the new level starts, so
             // nothing carries over between levels.
             SLH.ExitGame();

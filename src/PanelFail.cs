@@ -65,8 +65,7 @@ namespace proBrain2048
                 m_fTime--;
                 // 10 ticks bring the ring from full to empty; after 7 seconds, 3 is left, so the
                 // fill is 0.3.
-                float num = m_fTime / 10.0f;
-                m_imgSecond.fillAmount = num;
+                m_imgSecond.fillAmount = m_fTime / 10.0f;
                 m_txtSecond.text = m_fTime.ToString();
                 // When time runs out this behaves like pressing "No thanks". The >0 check above
                 // stops it from firing twice.

@@ -37,7 +37,7 @@ namespace proBrain2048
             m_btnNoThank = m_myTran.Find("BtnNoThank").GetComponent<Button>();
             m_rawUp = m_myTran.Find("Raw1").GetComponent<RawImage>();
             m_rawDown = m_myTran.Find("Raw2").GetComponent<RawImage>();
-            m_tranBox = m_myTran.Find("box").transform;
+            m_tranBox = m_myTran.Find("box");
             m_txtBoxNum = m_myTran.Find("Text").GetComponent<Text>();
             m_matBox = m_tranBox.GetComponent<MeshRenderer>().material;
             __CountGift();
@@ -50,11 +50,9 @@ namespace proBrain2048
         {
             // About half the draws pick bomb (a value over 50 out of 0–100). Bomb adds to
             // Parameter2 and heart adds to Parameter1.
-            m_isBomb = UnityEngine.Random.Range(0.0f, 100.0f) > 50 ? true : false;
+            m_isBomb = UnityEngine.Random.Range(0.0f, 100.0f) > 50;
 
-            string temPath  = m_isBomb ? "UI/bomb": "UI/heart";
-            Texture temTex = ToolsManager.Instance.ResourcesLoadTexture(temPath);
-            m_rawDown.texture = temTex;
+            m_rawDown.texture = ToolsManager.Instance.ResourcesLoadTexture(m_isBomb ? "UI/bomb": "UI/heart");
 
         }
         protected override void _AddEvent()
@@ -77,9 +75,7 @@ namespace proBrain2048
             {
                 return;
             }
-            int temType = (int)cur;
-            Texture temTex = ToolsManager.Instance.ResourcesLoadTexture("Num/" + temType);
-            m_matBox.SetTexture("_MainTex", temTex);
+            m_matBox.SetTexture("_MainTex", ToolsManager.Instance.ResourcesLoadTexture("Num/" + (int)cur));
         }
         private void __OnDouble()
         {

@@ -148,7 +148,7 @@ namespace proBrain2048
             m_txtDouble.text = num.ToString();
             // The "+" button shows only when the count is zero or below, pointing the player to
             // get more.
-            bool Isnew = num <=0 ? true : false;
+            bool Isnew = num <= 0;
             if (m_objAddDouble.activeSelf!= Isnew)
             {
                 m_objAddDouble.SetActive(Isnew);
@@ -157,7 +157,7 @@ namespace proBrain2048
         private void __BombChange(int num)
         {
             m_txtBomb.text = num.ToString();
-            bool Isnew = num <= 0 ? true : false;
+            bool Isnew = num <= 0;
             if (m_objAddBomb.activeSelf != Isnew)
             {
                 m_objAddBomb.SetActive(Isnew);
@@ -167,9 +167,9 @@ namespace proBrain2048
         {
             if (MainManager.Instance.GetCurBox() != null)
             {
-                // Only types below 19 can be turned into a power-up, so a power-up box cannot be
+                // Only types below numDouble can become a power-up, so a power-up box cannot be
                 // changed again.
-                if ((int)MainManager.Instance.GetCurBox().GetType() < 19)
+                if (MainManager.Instance.GetCurBox().GetType() < BoxType.numDouble)
                 {
                     // Spending one works only when stock is left; otherwise a rewarded ad offers
                     // one, which the player must then tap again to use.
@@ -207,7 +207,7 @@ namespace proBrain2048
 
             if (MainManager.Instance.GetCurBox() != null)
             {
-                if ((int)MainManager.Instance.GetCurBox().GetType() < 19)
+                if (MainManager.Instance.GetCurBox().GetType() < BoxType.numDouble)
                 {
                     if (DataManager.Instance.IncomeExpensesParameter2(-1))
                     {

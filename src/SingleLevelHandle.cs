@@ -76,7 +76,7 @@ namespace proBrain2048
         /// </summary>
         private BoxType __CountType()
         {
-            if (CurLaunch <19)
+            if (CurLaunch < BoxTypes1.Length)
             {
                 return BoxTypes1[CurLaunch];
             }
@@ -90,9 +90,8 @@ namespace proBrain2048
 
             float temNum = Random.Range(0.0f, 100.0f);
             
-            float _temMax  = Mathf.Min(max, 4);
             // Random.Range on ints leaves the max out.
-            return (BoxType)Random.Range(0, (int)_temMax);
+            return (BoxType)Random.Range(0, Mathf.Min(max, 4));
         }
 
 

@@ -295,15 +295,14 @@ namespace proBrain2048
         }
 
         /// <summary>
-        /// Destroy takes effect at the end of the frame. Clearing obj only clears this local copy;
-        /// the caller's variable still refers to the destroyed object.
+        /// Destroy takes effect at the end of the frame; the caller's variable still refers to the
+        /// destroyed object.
         /// </summary>
         void __DestroyObj(GameObject obj)
         {
             if (obj != null)
             {
                 GameObject.Destroy(obj);
-                obj = null;
             }
         }
 
